@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using PelveVia;
-using PelveVia.Spider;
 using PelveVia.UI;
-using PelveVia.Core;
 using GC_Utility;
 
 [Serializable]

@@ -1,11 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using PelveVia;
-using PelveVia.Core;
 using GC_Utility;
 using PelveVia.UI;
-using PelveVia.Map;
 
 
 
@@ -75,7 +72,7 @@ private static BallEmitter m_Instance;
         return;
     }
 
-			if(GC.GameSetting.Setting.backgroundMusic)
+			if(GC.GameSetting.Setting.soundEffect)
 		GC.Director.Sound.Play("Fire" + Global.GetRndInt(1, 6), PelveVia.Director.GC_SoundType.Sound, 1);
 
 
@@ -100,6 +97,7 @@ private static BallEmitter m_Instance;
         }
 
 			m_NowBall.Fire();
+			pointLight.FollowBall = m_NowBall;
 
 
             // Incremented after assignment, so the first ball of a session gets 0.

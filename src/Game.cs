@@ -1,12 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using PelveVia;
 using PelveVia.UI;
-using PelveVia.Map;
 using PelveVia.Director;
-using PelveVia.Core;
-using PelveVia.Spider;
 using GC_Utility;
 
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using PelveVia;
-using PelveVia.Core;
 using GC_Utility;
-using PelveVia.Spider;
 
 public class Home : GC_GameEntity
 {

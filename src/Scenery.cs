@@ -64,7 +64,7 @@ public class Scenery : GC_GameEntity
         get
         {
             SceneryConfig c = configs[GameData.Instance.Now.mission];
-            if (GameStatus.Status == MainStatus.Home)
+            if (GameStatus.Status == GameStatusArgs.Home)
             {
                 c = configs[0];
             }
@@ -170,7 +170,7 @@ public class Scenery : GC_GameEntity
     {
         int cfgLevel = 1;
 
-        if(GameStatus.Status == MainStatus.Home)
+        if(GameStatus.Status == GameStatusArgs.Home)
         {
             cfgLevel = 0;
         }

@@ -1,0 +1,8 @@
+/// <summary>
+/// The choice made on the pause form.
+/// </summary>
+public enum SimplePauseAction
+{
+    Resume,
+    Exit
+}
