@@ -154,7 +154,7 @@ public class Global : MonoBehaviour {
         // 初始化RenderTexture，并将相机的targetTextrue设置为该RenderTexture
         RenderTexture renderTexture = new RenderTexture((int)rect.width, (int)rect.height, 24);
         // Runs as a coroutine after end of frame. The callback gets the texture before the camera
-        // is restored, and the camera is left inactive afterwards.
+        // is restored.
         Rect oriRect = camera.rect;
         bool isAct = camera.gameObject.activeSelf;
         camera.gameObject.SetActive(true);
@@ -175,7 +175,7 @@ public class Global : MonoBehaviour {
         callBack.Invoke(texture);
 
         camera.rect = oriRect;
-        camera.gameObject.SetActive(false);
+        camera.gameObject.SetActive(isAct);
         camera.targetTexture = null;
         RenderTexture.active = null;
         Destroy(renderTexture);

@@ -17,8 +17,8 @@ public class Laser : GC_GameEntity
 	public override void OnGameUpdate()
 	{
 		Vector3 st = T.position;
-        // With no hit, the beam end stays at 1000 units along the forward direction.
-        Vector3 ed = T.forward * 1000;
+        // With no hit, the beam ends 1000 units ahead of the laser.
+        Vector3 ed = st + T.forward * 1000;
 
 		RaycastHit raycastHit;
 
