@@ -20,7 +20,10 @@ public class UI_LerpNumber : GC_Entity
     {
         m_To = value;
         m_IsLerp = lerp;
+        if (m_Txt == null) m_Txt = GetComponent<Text>();
+        long shown;
         if (!lerp) m_Now = value;
+        else if (long.TryParse(m_Txt.text, out shown)) m_Now = shown;
         Show();
     }
 
