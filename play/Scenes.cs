@@ -34,7 +34,7 @@ namespace Play
         }
 
         /// <summary>Sets an inspector field that the class keeps private.</summary>
-        public static void Inspect(object target, string field, object value)
+        static void Inspect(object target, string field, object value)
         {
             System.Type t = target.GetType();
             FieldInfo f = null;
@@ -233,7 +233,6 @@ namespace Play
             GameObject face = Build.Node("Face", root.transform);
             Build.Node("Quad", face.transform, typeof(MeshRenderer)).GetComponent<Renderer>().sharedMaterial = Mat("FFFFFF");
             Ball b = root.AddComponent<Ball>();
-            Inspect(b, "m_BallData", new BallData());
             Build.Prefab(root);
             return b;
         }
