@@ -43,7 +43,6 @@ public class UI_LerpNumber : GC_Entity
 
     void Show()
     {
-        if (m_Txt == null) m_Txt = GetComponent<Text>();
         m_Txt.text = Prefix + (long)m_Now;
     }
 }
