@@ -76,7 +76,7 @@ private static BallEmitter m_Instance;
 		GC.Director.Sound.Play("Fire" + Global.GetRndInt(1, 6), PelveVia.Director.GC_SoundType.Sound, 1);
 
 
-        	m_NowBall = Instantiate(Scenery.Instance.ActiveConfig.fireBall, Vector3.zero, new Quaternion());
+        	m_NowBall = Instantiate(Scenery.Instance.ActiveConfig.fireBall, Vector3.zero, Quaternion.identity);
 			m_NowBall.name = "Ball";
 			m_NowBall.T.SetParent(container, false);
 			m_NowBall.T.position = gunsight.Point;

@@ -23,7 +23,7 @@ public class CountryJSON
 			int len2 = Json.continentList[i].countryList.Length;
 			for (var j = 0; j < len2 ; j++)
 			{
-				if (Json.continentList[i].countryList [j].shortName == id)
+				if (Json.continentList[i].countryList [j] != null && Json.continentList[i].countryList [j].shortName == id)
 				{
                     li = Json.continentList[i].countryList[j];
 					break;
@@ -51,7 +51,7 @@ public class CountryJSON
 					for (int j = 0; j < json.continentList.Length; j++) {
 						int len2 = json.continentList [j].countryList.Length;
 						for (int k = 0; k < len2; k++) {
-							if (json.continentList [j].countryList [k].hot == i) {
+							if (hot.countryList[19] == null && json.continentList [j].countryList [k].hot == i) {
 								hot.countryList[ipt] = json.continentList [j].countryList [k];
 								if (ipt >= 19) {
 									break;

@@ -406,6 +406,7 @@ public class Cube : PhysicBox
 
     public void Bomb()
     {
+        m_IsBallBreak = false;
         Break();    // do it ...
     }
 

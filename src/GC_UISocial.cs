@@ -34,7 +34,7 @@ public class GC_UISocial : PelveVia.UI.GC_UIWeiget
             rt.x = i*w - len/2.0f*w + w/2;
             rt.y = 0;
 
-            GC_UISocialLi li = Instantiate(liPrefab, vc, new Quaternion());
+            GC_UISocialLi li = Instantiate(liPrefab, vc, Quaternion.identity);
             li.T.SetParent(T, false);
             li.RT.anchoredPosition = rt;
             li.Init(urls[i]);

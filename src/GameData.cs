@@ -305,14 +305,14 @@ public class GameData
         }
 
         /// <summary>
-        /// While a streak is active, each activation adds 1 to the multiplier and one more ball. A
-        /// fresh streak starts at 2x for 5 balls.
+        /// While a streak is active, each activation adds 1 to the multiplier, up to 9, and one more
+        /// ball. A fresh streak starts at 2x for 5 balls.
         /// </summary>
         public void ScoreDoubleActive()
         {
             if(scoreDoubleBallSum > 0)
             {
-                scoreDoubleX ++;
+                scoreDoubleX = Mathf.Min(scoreDoubleX + 1, 9);
                 scoreDoubleBallSum ++;
                 return;
             }

@@ -314,12 +314,12 @@ public class Global : MonoBehaviour {
 		else
 		{
             WWW _www = new WWW(path2);
+            // Blocks the calling thread until the request completes.
+            while (!_www.isDone) {}
             if(_www.error != null) {
                 Debug.LogError("error : " + path2);
                 return "";
             }
-            // Blocks the calling thread until the request completes.
-            while (!_www.isDone) {}
             text = _www.text;
         }
         return text;
@@ -379,12 +379,12 @@ public class Global : MonoBehaviour {
         }
         else
         {
-            WWW _www = new WWW(path2);
+            WWW _www = new WWW(path2 + _file);
+            while(!_www.isDone) {}
             if(_www.error != null) {
                 Debug.LogError("error : " + path2);
                 return "";
             }
-            while(!_www.isDone) {}
             text = _www.text;
         }
         return text;

@@ -49,6 +49,7 @@ public class Gunsight : GC_GameEntity
             ball.Find("Power").gameObject.SetActive(false);
             line.Find("Power").gameObject.SetActive(false);
 
+            ball.Find("Gun").gameObject.SetActive(true);
             line.Find("Gun").gameObject.SetActive(true);
                     }
         else

@@ -99,7 +99,7 @@ public class SceneryConfig : GC_GameEntity
     {
         SceneryObj obj = sceneryObj[Global.GetRndInt(0, sceneryObj.Length)];
 
-        return Instantiate(obj, Vector3.zero, default(Quaternion));
+        return Instantiate(obj, Vector3.zero, Quaternion.identity);
 
     }
 
@@ -121,7 +121,7 @@ public class SceneryConfig : GC_GameEntity
         // carries it as well.
         obj.PhysicData.sceneryId = sceneryId;
 
-        return Instantiate(obj, Vector3.zero, default(Quaternion));
+        return Instantiate(obj, Vector3.zero, Quaternion.identity);
     }
 
     public Transform GetRndSceneryObjBody()

@@ -99,7 +99,7 @@ public class UI_MIssionFinish : PelveVia.UI.GC_UIForm
 
         // The grade is built fresh on each open and attached under gradePoint as a cover of this
         // form.
-        MissionGrade md = Instantiate<MissionGrade>(gradePrefab,Vector3.zero,new Quaternion());
+        MissionGrade md = Instantiate<MissionGrade>(gradePrefab,Vector3.zero,Quaternion.identity);
         md.Star = GameData.Instance.Now.gradeStar;
         
         GC.UI.AddCoverPrefab(md.G,gradePoint,this);

@@ -56,7 +56,7 @@ public class UI_MissionProgress : GC_UIWeiget
 
             v.x = i * w;
 
-            RectTransform pointObj = Instantiate(missionPointPrefab, v, default(Quaternion));
+            RectTransform pointObj = Instantiate(missionPointPrefab, v, Quaternion.identity);
 
             pointObj.SetParent(T, false);
 

@@ -282,9 +282,12 @@ namespace Game.Tests
             Assert.Equal(breaks, now.breakActiveMission);
 
             Cube white2 = Put(PhysicBoxColor.White, 12);
+            CubeEventArgs how = CubeEventArgs.Break_By_Ball;
+            white2.CubeEventLstener += (c, e) => how = e;
             ThrowAt(Put(PhysicBoxColor.Red));
             Assert.Contains("audio: Cube Red Bomb", Output());
             Assert.True(white2 == null);
+            Assert.Equal(CubeEventArgs.Break_By_Fragment, how);
             Assert.True(now.breakActiveMission >= breaks + 2);
             Assert.NotNull(GC.Director.Cameraman.GetComponent<Earthquake>());
         }
