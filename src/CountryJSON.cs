@@ -17,7 +17,6 @@ public class CountryJSON
 		li.cnName = "Unknown";
 		li.enName = "Unknown";
 		li.shortName = "Unknown";
-		var len1 = Json.continentList.Length;
 		for (var i=0; i<Json.continentList.Length; i++)
 		{
 			int len2 = Json.continentList[i].countryList.Length;

@@ -118,7 +118,7 @@ public class CubeEmitter : GC_GameEntity
             pos.z = startZ + (Random.value * 300 + 200);
             pos.x = 0;
             pos.y = 30f;
-            Transform group = (Transform)Instantiate(m_GroupPrefab.GetChild(Global.GetRndInt(0, m_GroupPrefab.childCount, 1)), pos, Quaternion.identity);
+            Transform group = Instantiate(m_GroupPrefab.GetChild(Global.GetRndInt(0, m_GroupPrefab.childCount, 1)), pos, Quaternion.identity);
             group.position = pos;
             group.SetParent(groupContainer, false);
             return;

@@ -24,7 +24,7 @@ public class GameData
 
                 if (value != "")
                 {
-                    GameData gd = (GameData)JsonUtility.FromJson<GameData>(GC_Utility.Aes.De(value, m_SaveTag));
+                    GameData gd = JsonUtility.FromJson<GameData>(GC_Utility.Aes.De(value, m_SaveTag));
                     m_GameData.Mission = gd.Mission;
                 }
             }
@@ -295,9 +295,7 @@ public class GameData
         /// </summary>
         public bool IsScoreDouble()
         {
-            bool result = false;
-
-            result |= scoreDoubleBallSum > 0;
+            bool result = scoreDoubleBallSum > 0;
 
             scoreDoubleBallSum --;
 

@@ -72,8 +72,7 @@ public class Mission3DMenu : GC_GameEntity
             float x = Mathf.Cos(rPiSum);
             float y = Mathf.Sin(rPiSum);
 
-            Vector3 pos = Vector3.zero;
-            pos = new Vector3(r * x, 0f, r * y);
+            Vector3 pos = new Vector3(r * x, 0f, r * y);
 
             // The angle is advanced after pos is computed, so mission 1 sits at angle 0 and
             // mission k at (k-1) steps.

@@ -80,8 +80,6 @@ public class UI_Gaming : GC_UIWeiget
         progressTxt.text = GameData.Instance.Now.ActiveMissionProgressFormat();
         progressImg.fillAmount = GameData.Instance.Now.ActiveMissionProgress;
 
-        string b = GameData.Instance.Now.ballNum.ToString();
-
-        ballSumTxt.text = b;
+        ballSumTxt.text = GameData.Instance.Now.ballNum.ToString();
     }
 }
