@@ -43,7 +43,7 @@ public class PhysicBoxColor_Setting : GC_GameEntity
 
                 // The file must have at least twice as many lines as entries, or the index runs
                 // past the split array.
-                for (int i = m_Instance.Lis.Length, j = 0; j < i; j++)
+                for (int len = m_Instance.Lis.Length, j = 0; j < len; j++)
 
                 {
 
@@ -93,7 +93,7 @@ public class PhysicBoxColor_Setting : GC_GameEntity
 
         Li li = null;
 
-        for (int i = m_Lis.Length, j = 0; j < i; j++)
+        for (int len = m_Lis.Length, j = 0; j < len; j++)
 
         {
 

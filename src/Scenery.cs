@@ -43,7 +43,7 @@ public class Scenery : GC_GameEntity
     {
         SceneryConfig cc = null;
 
-        for (int i = configs.Length, j = 0; j < i; j++)
+        for (int len = configs.Length, j = 0; j < len; j++)
         {
             if (configs[j].sceneryId == sceneryId)
             {
@@ -154,7 +154,7 @@ public class Scenery : GC_GameEntity
             }
         } else
         {
-            for (int i = container.childCount, j = 0; j < i; j++)
+            for (int len = container.childCount, j = 0; j < len; j++)
             {
                 container.GetChild(j).GetComponent<SceneryObj>().LevelUp();
             }

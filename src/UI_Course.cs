@@ -30,7 +30,7 @@ public class UI_Course : GC_UIForm
 
         PhysicBoxColor_Setting.Li[] lis = PhysicBoxColor_Setting.Instance.Lis;
 
-        for (int i = lis.Length, j = 2; j < i; j++)
+        for (int len = lis.Length, j = 2; j < len; j++)
         {
             // New rows are added on every open, and nothing here removes the old ones.
             UI_CourseTd td = GC.UI.GetWeiget("UI Course Td").GetComponent<UI_CourseTd>();
