@@ -73,11 +73,11 @@ public class Global : MonoBehaviour {
     /// <returns></returns>
     public static long NowSecond()
     {
-        // Uses local time, not UTC. One second is 10,000,000 ticks.
-        long num = System.DateTime.Now.Ticks;
+        // Uses local time, not UTC.
+        long nowTicks = System.DateTime.Now.Ticks;
         System.DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long num2 = dateTime.Ticks;
-        return (num - num2) / 10000000;
+        long epochTicks = dateTime.Ticks;
+        return (nowTicks - epochTicks) / TimeSpan.TicksPerSecond;
     }
 
     /// <summary>
