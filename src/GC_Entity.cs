@@ -10,7 +10,7 @@ public abstract class GC_Entity : MonoBehaviour
 	{
         m_FormTf = this.transform;
     }
-	public new GameObject G{
+	public GameObject G{
 		get{
 			if(m_GameObject == null) m_GameObject = gameObject;
 			return m_GameObject;
